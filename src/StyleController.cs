@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Picks the background and style info by an index saved in PlayerPrefs.
+/// </summary>
+public class StyleController : MonoBehaviour {
+
+    [SerializeField]
+    private List<StyleInfo> _styleInfos;
+    [SerializeField]
+    private SpriteRenderer _bg;
+
+    private Holder _holder;
+
+    public static int CurrentStyle {
+        get { return PlayerPrefs.GetInt("Style"); }
+        set { PlayerPrefs.SetInt("Style", value); }
+    }
+
+    public StyleInfo CurrentStyleInfo {
+        get { return _styleInfos[CurrentStyle]; }
+    }
+
+    public void SetNextStyle() {
+        CurrentStyle++;
+
+        // Wraps at Count - 1, so the last list entry is never selected by cycling.
+        if (CurrentStyle >= _styleInfos.Count - 1) {
+            CurrentStyle = 0;
+        }
+    }
+
+    public void ChangeStyle() {
+        if (_styleInfos[CurrentStyle].BgSprite != null) {
+            _bg.sprite = _styleInfos[CurrentStyle].BgSprite;
+        }
+    }
+
+    public StyleInfo GetStyleInfo(int style) {
+        return _styleInfos[style];
+    }
+}
