@@ -1,0 +1,17 @@
+using System;
+
+namespace Ads
+{
+    public interface IAdBunner
+    {
+        void Request(string id,
+            BannerSize size,
+            BannerPosition position,
+            Action<bool> loadedCallback,
+            Action shownCalback,
+            Action hidedCalback);
+
+        void Show();
+        void CancelRequest();
+    }
+}

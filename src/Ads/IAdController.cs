@@ -1,0 +1,13 @@
+namespace Ads
+{
+    public interface IAdController
+    {
+        IAdBunner Banner { get; }
+        IAdInterstitial Interstitial { get; }
+        IAdReward Reward { get; }
+
+        void Init();
+        void DisableBannerAd();
+        void DisableInterstitialAd();
+    }
+}
