@@ -107,8 +107,9 @@ public static class Program
         var ball = Object.FindObjectOfType<Player>();
         Console.WriteLine(ball != null ? "ball: " + ball.transform.position + ", active" : "ball: not active");
         var under = ball != null ? Scenes.UnderBall() : null;
-        Console.WriteLine("under the ball: " + (under != null ? under.transform.parent.name + "/" + under.gameObject.name : "nothing"));
-        Console.WriteLine("coins " + PlayerPrefs.GetInt("Coins") + ", best " + PlayerPrefs.GetInt("BestScore") + ", level " + (GameController.LevelNumber + 1));
+        Console.WriteLine("under the ball: " + (under != null ? under.name + " of stage " + (tower.Stages.IndexOf(under.GetComponentInParent<StageMaster>()) + 1) : "nothing"));
+        var score = ui != null ? ui.transform.Find("GamePlay/Score").GetComponent<Text>().text : "-";
+        Console.WriteLine("score " + score + ", best " + PlayerPrefs.GetInt("BestScore") + ", coins " + PlayerPrefs.GetInt("Coins") + ", level " + (GameController.LevelNumber + 1));
         Console.WriteLine("asked: " + string.Join(", ", Host.Asked));
         Host.Asked.Clear();
     }

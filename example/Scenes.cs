@@ -72,7 +72,8 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Presses the active button of that name, then runs one frame. False when there is none.
+    /// Presses the active button of that name, then runs ten frames, a finger's pace, in which the
+    /// screens' fades end. False when there is none.
     /// </summary>
     public static bool Click(string name)
     {
@@ -81,7 +82,10 @@ public static class Scenes
             if (button.gameObject.name == name)
             {
                 button.onClick.Invoke();
-                Host.Frame();
+                for (int i = 0; i < 10; i++)
+                {
+                    Host.Frame();
+                }
                 return true;
             }
         }

@@ -25,8 +25,8 @@ public class StyleController : MonoBehaviour {
     public void SetNextStyle() {
         CurrentStyle++;
 
-        // Wraps at Count - 1, so the last list entry is never selected by cycling.
-        if (CurrentStyle >= _styleInfos.Count - 1) {
+        // Wraps after the last list entry.
+        if (CurrentStyle >= _styleInfos.Count) {
             CurrentStyle = 0;
         }
     }

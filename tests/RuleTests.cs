@@ -37,14 +37,15 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void NextStyleWrapsBeforeTheLastStyle()
+    public void NextStyleCyclesThroughEveryStyle()
     {
         Load();
         var styles = Find<StyleController>();
-        styles.SetNextStyle();
-        Assert.Equal(1, StyleController.CurrentStyle);
-        styles.SetNextStyle();
-        Assert.Equal(0, StyleController.CurrentStyle);
+        foreach (var expected in new[] { 1, 2, 0 })
+        {
+            styles.SetNextStyle();
+            Assert.Equal(expected, StyleController.CurrentStyle);
+        }
     }
 
     [Fact]

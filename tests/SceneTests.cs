@@ -82,8 +82,10 @@ public class AdsTests : GameTest
         Frames(6);
         Assert.Null(Find<AdsRemoveButton>());
 
+        var ads = AdsSystem.Instance;
         Host.Asked.Clear();
         Load();
+        Assert.Same(ads, AdsSystem.Instance);
         Assert.Null(Screen("MainMenu").transform.Find("RemoveAds"));
         Assert.DoesNotContain(Host.Asked, a => a.Contains("banner shown"));
     }
