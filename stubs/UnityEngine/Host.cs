@@ -39,9 +39,9 @@ namespace UnityEngine
         /// <summary>
         /// Marks an object built by the host as a prefab: it stays out of the scene and serves Instantiate.
         /// </summary>
-        public static T Prefab<T>(T prefab) where T : Object
+        public static GameObject Prefab(GameObject prefab)
         {
-            (prefab as GameObject ?? ((Component)(Object)prefab).gameObject)._asset = true;
+            prefab._asset = true;
             return prefab;
         }
 
