@@ -14,7 +14,6 @@ public static class Program
     {
         Scenes.Register();
         Host.LoadScene(args.Length > 0 && args[0] == "obstacles" ? Scenes.Obstacles : Scenes.Game);
-        Host.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -104,6 +103,8 @@ public static class Program
         var tower = Object.FindObjectOfType<Holder>();
         Console.WriteLine("tower: angle " + tower.transform.localRotation.eulerAngles.y.ToString("0.0") + ", height " + tower.transform.position.y.ToString("0.00")
             + ", stage " + (tower.CurrentStageIndex + 1) + " of " + tower.StageCount);
+        var background = Object.FindObjectOfType<SpriteRenderer>();
+        Console.WriteLine("background: " + (background != null && background.sprite != null ? background.sprite.name : "none"));
         var ball = Object.FindObjectOfType<Player>();
         Console.WriteLine(ball != null ? "ball: " + ball.transform.position + ", active" : "ball: not active");
         var under = ball != null ? Scenes.UnderBall() : null;

@@ -94,7 +94,7 @@ public class ScoreController
 
     /// <summary>
     /// If more than one block broke since the last reset, the bonus goes back to 1; otherwise the
-    /// counter is cleared and the bonus grows, e.g. back-to-back pickups give 1, 2, 3.
+    /// bonus grows, e.g. back-to-back pickups give 1, 2, 3. Either way the counter is cleared.
     /// </summary>
     private void CheckExtraPointScore()
     {
@@ -102,9 +102,9 @@ public class ScoreController
             _extraPointScore = 1;
         else
         {
-            _extraPointDestroyBlocks = 0;
             _extraPointScore++;
         }
+        _extraPointDestroyBlocks = 0;
     }
 
     public void InсreseScore(int count = 1)

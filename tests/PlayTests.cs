@@ -182,6 +182,8 @@ public class PlayTests : GameTest
         }
         trigger.SendMessage("OnTriggerEnter", ball);
         Assert.Equal(6 + 2 + 1, Score);
+        trigger.SendMessage("OnTriggerEnter", ball);
+        Assert.Equal(9 + 2, Score);
     }
 
     [Fact]
