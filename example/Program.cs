@@ -15,12 +15,19 @@ public static class Program
         Scenes.Register();
         Host.LoadScene(args.Length > 0 && args[0] == "obstacles" ? Scenes.Obstacles : Scenes.Game);
         string line;
+        var started = false;
         while ((line = Console.ReadLine()) != null)
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#"))
             {
                 continue;
+            }
+            if (!started && words[0] != "nofill")
+            {
+                // The scene's first frame runs before anything but nofill meets it, as no input reaches a Unity scene sooner.
+                Host.Frame();
+                started = true;
             }
             var argument = words.Length > 1 ? words[1] : "";
             Console.WriteLine("> " + line.Trim());

@@ -77,7 +77,12 @@ public static class Scenes
     /// </summary>
     public static bool Click(string name)
     {
-        foreach (var button in Object.FindObjectOfType<UIController>().GetComponentsInChildren<Button>())
+        var ui = Object.FindObjectOfType<UIController>();
+        if (ui == null)
+        {
+            return false;
+        }
+        foreach (var button in ui.GetComponentsInChildren<Button>())
         {
             if (button.gameObject.name == name)
             {
