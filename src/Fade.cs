@@ -31,7 +31,7 @@ public class Fade : MonoBehaviour
         if (faded)
         {
             _hiding = true;
-            _fadeCanvas.Speed = _showSpeed;
+            _fadeCanvas.Speed = _hideSpeed;
             _fadeCanvas.Out(true, () =>
             {
                 _hiding = false;
@@ -57,7 +57,7 @@ public class Fade : MonoBehaviour
         if (faded)
         {
             _showing = true;
-            _fadeCanvas.Speed = _hideSpeed;
+            _fadeCanvas.Speed = _showSpeed;
             _fadeCanvas.In(() =>
             {
                 _showing = false;

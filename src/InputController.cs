@@ -35,9 +35,9 @@ public class InputController : MonoBehaviour {
             _expireAngle = 0;
             _rotateSpeed = 0;
 
-            // On unfreeze the current finger x is not recorded, so the first Moved delta of an
-            // ongoing touch could be a large jump from zero.
-            if (Input.touches.Length == 1 && value) {
+            // On unfreeze the current finger x is recorded, so the first Moved delta of an ongoing
+            // touch starts from where the finger is.
+            if (Input.touches.Length == 1 && !value) {
                 _currentAxis = Input.touches[0].position.x;
             } else {
                 _currentAxis = 0;

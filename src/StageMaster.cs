@@ -21,12 +21,12 @@ public class StageMaster : MonoBehaviour
     {
         get
         {
-            var result = false;
+            var result = true;
             foreach (var block in Blocks)
             {
                 if (block.IsDestroyed == false)
                 {
-                    result = true;
+                    result = false;
                     break;
                 }
             }

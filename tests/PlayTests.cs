@@ -70,7 +70,9 @@ public class PlayTests : GameTest
     {
         Load();
         Play();
+        Assert.False(Tower.CurrentStage.Completed);
         BreakStage();
+        Assert.True(Tower.Stages[0].Completed);
         Assert.Equal(1, Tower.CurrentStageIndex);
         Assert.Equal(0.83f, Tower.transform.position.y, 2);
         Assert.False(Tower.Stages[0].gameObject.activeSelf);
@@ -226,7 +228,7 @@ public class PlayTests : GameTest
         Die();
         var lose = Screen("Lose").GetComponent<CanvasGroup>();
         Assert.InRange(lose.alpha, 0.01f, 0.99f);
-        Frames(5);
+        Frames(8);
         Assert.Equal(1, lose.alpha);
     }
 }

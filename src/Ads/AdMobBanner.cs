@@ -53,8 +53,8 @@ namespace Ads
                 id = _defauldId.CurrentPlatformId;
             }
 
-            // Only a failed load clears IsLoaded. After one success, later requests reuse the
-            // existing view and report success at once.
+            // Only a failed load or a cancel clears IsLoaded. After one success, later requests
+            // reuse the existing view and report success at once.
             if (!IsLoaded)
             {
                 Debug.Log("Banner request");
@@ -109,6 +109,12 @@ namespace Ads
         public void CancelRequest()
         {
             Hide();
+            if (bannerView != null)
+            {
+                bannerView.Destroy();
+                bannerView = null;
+            }
+            IsLoaded = false;
             Unsubscribe();
         }
 

@@ -56,7 +56,7 @@ namespace Ads
                 {
                     interstitial.Destroy();
                 }
-                interstitial = new InterstitialAd(_defauldId.CurrentPlatformId);
+                interstitial = new InterstitialAd(id);
                 interstitial.OnAdLoaded += HandleInterstitialLoaded;
                 interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
                 interstitial.OnAdOpening += HandleInterstitialOpened;

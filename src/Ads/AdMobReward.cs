@@ -107,7 +107,7 @@ namespace Ads
                         .AddTestDevice("TEST_DEVICE_ID_6")
                         .Build();
 
-                    rewardVideo.LoadAd(request, _defauldId.CurrentPlatformId);
+                    rewardVideo.LoadAd(request, id);
                 }
                 else
                 {

@@ -115,12 +115,12 @@ namespace Ads
                                 if(loadedCallback!=null)
                                     loadedCallback(result1);
                             },
-                            null,
-                            null);
+                            shownCalback,
+                            hidedCalback);
                     }
                 },
-                null,
-                null);
+                shownCalback,
+                hidedCalback);
         }
 
         public void ShowRewarded()
