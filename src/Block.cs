@@ -44,11 +44,11 @@ public class Block : MonoBehaviour
         var inMain = inParticle.main;
 
         // The start color varies between 80% and 100% of the block color, alpha included.
-        float intensivity = 1f,
-              intensivityLow = 0.8f;
+        float intensity = 1f,
+              intensityLow = 0.8f;
 
-        var color = new Color(Color.r * intensivity, Color.g * intensivity, Color.b * intensivity, intensivity);
-        var colorLow = new Color(Color.r * intensivityLow, Color.g * intensivityLow, Color.b * intensivityLow, intensivityLow);
+        var color = new Color(Color.r * intensity, Color.g * intensity, Color.b * intensity, intensity);
+        var colorLow = new Color(Color.r * intensityLow, Color.g * intensityLow, Color.b * intensityLow, intensityLow);
         particleMain.startColor = new ParticleSystem.MinMaxGradient(colorLow, color);
         inMain.startColor = new ParticleSystem.MinMaxGradient(colorLow, color);
         particle.Play();

@@ -28,10 +28,10 @@ public class CoinAnimation : MonoBehaviour
     public void Move(Transform trans)
     {
         _lastMoved = trans;
-        StartCoroutine(MoveCorutine(trans));
+        StartCoroutine(MoveCoroutine(trans));
     }
 
-    private IEnumerator MoveCorutine(Transform trans)
+    private IEnumerator MoveCoroutine(Transform trans)
     {
         // A point half the screen across and 1/1.6 (62.5%) up from the bottom, 1 unit in front of
         // the camera, fixed when the flight starts.

@@ -54,7 +54,7 @@ public class GameController : MonoBehaviour
         _ui.ChangeLevel((LevelNumber + 1).ToString());
         _ui.ShowMainMenu();
 
-        AdsSystem.Instance.RequestBanner(loadedCallback: result => AdsSystem.Instance.ShowBunner());
+        AdsSystem.Instance.RequestBanner(loadedCallback: result => AdsSystem.Instance.ShowBanner());
         AdsSystem.Instance.RequestInterstitial();
 
         _holder.OnLevelComplete += LevelComplete;
@@ -70,7 +70,7 @@ public class GameController : MonoBehaviour
 
     private void PlayerDie()
     {
-        _holder.FreezRotate = true;
+        _holder.FreezeRotate = true;
         _ui.ShowLoseScreen();
     }
 
@@ -79,12 +79,12 @@ public class GameController : MonoBehaviour
         _player.Revive();
         _holder.Revive();
         _ui.StartGame();
-        _holder.FreezRotate = false;
+        _holder.FreezeRotate = false;
     }
 
     private void LevelComplete()
     {
-        _holder.FreezRotate = true;
+        _holder.FreezeRotate = true;
         LevelNumber++;
         _styleController.SetNextStyle();
         _ui.ShowWinScreen();

@@ -15,9 +15,9 @@ using UnityEngine;
     [HideInInspector]
     public List<StageMaster> Stages;
 
-    public bool FreezRotate {
-        get { return _controller.Freez; }
-        set { _controller.Freez = value; }
+    public bool FreezeRotate {
+        get { return _controller.Freeze; }
+        set { _controller.Freeze = value; }
     }
 
     public int CurrentStageIndex { get; private set; }
@@ -26,8 +26,8 @@ using UnityEngine;
     public int LeftAllBlock {
         get {
             int count = 0;
-            foreach (StageMaster var in Stages) {
-                count += var.Left;
+            foreach (var stage in Stages) {
+                count += stage.Left;
             }
 
             return count;

@@ -15,7 +15,7 @@ public class InputController : MonoBehaviour {
     private float _rotateSpeed;
     private bool _startRotate;
     private bool _firstTouch;
-    private bool _freez;
+    private bool _freeze;
 
     private float _previousAxis;
     private float _currentAxis;
@@ -25,9 +25,9 @@ public class InputController : MonoBehaviour {
     /// Setting either value zeroes all spin state, so a freeze or unfreeze never carries old
     /// momentum over.
     /// </summary>
-    public bool Freez {
+    public bool Freeze {
         get {
-            return _freez;
+            return _freeze;
         }
         set {
             _startRotate = false;
@@ -43,7 +43,7 @@ public class InputController : MonoBehaviour {
                 _currentAxis = 0;
             }
             _previousAxis = _currentAxis;
-            _freez = value;
+            _freeze = value;
         }
     }
 
@@ -56,7 +56,7 @@ public class InputController : MonoBehaviour {
 
     private void LateUpdate() {
         // While frozen the transform is not rotated at all, not even by the decaying speed.
-        if (Freez) {
+        if (Freeze) {
             return;
         }
         MobileInput();
@@ -84,7 +84,7 @@ public class InputController : MonoBehaviour {
             // deltaTime.
             _rotateSpeed = Mathf.Lerp(_rotateSpeed, _expireAngle * _axis, _speed * Time.deltaTime);
         } else {
-            StopintRotate();
+            StopRotate();
         }
         this.transform.Rotate(Vector3.up, -1 * _rotateSpeed);
     }
@@ -118,14 +118,14 @@ public class InputController : MonoBehaviour {
                 _rotateSpeed = Mathf.Lerp(_rotateSpeed, _expireAngle * _axis, _speed * Time.deltaTime);
                 //Stop moth
             } else if (Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled && !_uiTouched) {
-                StopintRotate();
+                StopRotate();
                 //Stop moth
             } else {
-                StopintRotate();
+                StopRotate();
             }
             //stop moth
         } else {
-            StopintRotate(); 
+            StopRotate(); 
         }
         // The sign is flipped so that a rightward swipe turns the object the other way around up.
         this.transform.Rotate(Vector3.up, -1 * _rotateSpeed);
@@ -133,7 +133,7 @@ public class InputController : MonoBehaviour {
     /// <summary>
     /// Rotation keeps coasting: speed only eases toward zero each frame rather than dropping to it.
     /// </summary>
-    private void StopintRotate() {
+    private void StopRotate() {
         _startRotate = false;
         _axis = 0;
         _expireAngle = 0;

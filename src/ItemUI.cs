@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ItemUI : MonoBehaviour
 {
-    private Item _Item;
+    private Item _item;
 
     public Text Price;
     public Button BuyBtn;
@@ -16,8 +16,8 @@ public class ItemUI : MonoBehaviour
 
     private void Awake()
     {
-        _Item = GetComponent<Item>();
-        _Item.OnPurchased += StatePurchased;
+        _item = GetComponent<Item>();
+        _item.OnPurchased += StatePurchased;
     }
 
     public void StateUsing()
@@ -31,7 +31,7 @@ public class ItemUI : MonoBehaviour
     public void StateUnpurchased()
     {
         // The price text is refreshed only when the unpurchased state is shown.
-        Price.text = _Item.Price.ToString();
+        Price.text = _item.Price.ToString();
         BuyBtn.gameObject.SetActive(true);
         UseBtn.gameObject.SetActive(false);
         UsedBtn.gameObject.SetActive(false);

@@ -29,7 +29,7 @@ public class ObstacleCreateController : MonoBehaviour
 
         _player.OnDie         += PlayerDie;
 
-        _input.Freez          = false;
+        _input.Freeze          = false;
         _player.StartMove();
     }
 

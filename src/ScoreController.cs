@@ -66,12 +66,12 @@ public class ScoreController
     {
         // Shows the current and the next level as one-based numbers; LevelNumber 0 displays "1"
         // and "2".
-        _ui.ChangeLevelProggres((GameController.LevelNumber + 1).ToString(), (GameController.LevelNumber + 2) .ToString());
+        _ui.ChangeLevelProgress((GameController.LevelNumber + 1).ToString(), (GameController.LevelNumber + 2) .ToString());
     }
 
     private void OnDestroyBlock()
     {
-        InсreseScore(1);
+        IncreaseScore(1);
         _extraPointDestroyBlocks++;
 
         UpdateProgress();
@@ -82,7 +82,7 @@ public class ScoreController
         CheckExtraPointScore();
         CreateExtraPointParticle(_extraPointScore);
 
-        InсreseScore(_extraPointScore);
+        IncreaseScore(_extraPointScore);
     }
 
     private void CreateExtraPointParticle(int score)
@@ -107,7 +107,7 @@ public class ScoreController
         _extraPointDestroyBlocks = 0;
     }
 
-    public void InсreseScore(int count = 1)
+    public void IncreaseScore(int count = 1)
     {
         _currentScore += count;
 

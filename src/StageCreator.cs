@@ -6,12 +6,12 @@ public class StageCreator
     /// Rings turn in 36 degree steps. Random.Range(0, 10) gives 0..9 steps, so the angles run from
     /// 0 to 324 degrees.
     /// </summary>
-    private int _ratateStep = 36;
+    private int _rotateStep = 36;
     private int _maxStepCount = 10;
 
     public void CreateStages(StageMaster prefab, Holder holder, int count, StyleInfo styleInfo)
     {
-        int currentAngel = 0;
+        int currentAngle = 0;
         Vector3 offset = Vector3.zero;
 
         for (int i = 0; i < count; i++)
@@ -24,10 +24,10 @@ public class StageCreator
             if(i != 0)
             {
                 int randomStepCount = Random.Range(0, _maxStepCount);
-                currentAngel = _ratateStep * randomStepCount;
+                currentAngle = _rotateStep * randomStepCount;
             }
 
-            stage.transform.localRotation = Quaternion.Euler(0, currentAngel, 0);
+            stage.transform.localRotation = Quaternion.Euler(0, currentAngle, 0);
             stage.transform.localScale = Vector3.one;
             foreach(var block in stage.Blocks)
             {

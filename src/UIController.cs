@@ -97,7 +97,7 @@ public class UIController : MonoBehaviour
         GamePlay.ChangeScore(value);
     }
 
-    public void ChangeLevelProggres(string currentLevel, string nextLevel)
+    public void ChangeLevelProgress(string currentLevel, string nextLevel)
     {
         GamePlay.ChangeProgressLevel(currentLevel, nextLevel);
     }

@@ -10,8 +10,8 @@ namespace Ads
     {
         public void Request(string id,
             Action<bool> loadedCallback,
-            Action shownCalback,
-            Action hidedCalback)
+            Action shownCallback,
+            Action hiddenCallback)
         {
             if (loadedCallback != null)
             {

@@ -15,9 +15,9 @@ namespace Ads
 
         private Action<bool> OnLoaded;
         private Action OnShown;
-        private Action OnHided;
+        private Action OnHidden;
 
-        private Id _defauldId = new Id("ADMOB_BANNER_UNIT_ID",
+        private Id _defaultId = new Id("ADMOB_BANNER_UNIT_ID",
             "ADMOB_BANNER_UNIT_ID");
 
         public void RequestAndShow(string id = "",
@@ -39,18 +39,18 @@ namespace Ads
             BannerSize size = BannerSize.SMART_BANNER,
             BannerPosition position = BannerPosition.BOTTOM,
             Action<bool> loadedCallback = null,
-            Action shownCalback = null,
-            Action hidedCalback = null)
+            Action shownCallback = null,
+            Action hiddenCallback = null)
         {
             // Callbacks from earlier requests are dropped first, so only the latest caller is
             // notified.
             Unsubscribe();
-            Subscribe(loadedCallback, shownCalback, hidedCalback);
+            Subscribe(loadedCallback, shownCallback, hiddenCallback);
 
             // An empty id means the per-platform default unit id is used.
             if (id.Equals(string.Empty))
             {
-                id = _defauldId.CurrentPlatformId;
+                id = _defaultId.CurrentPlatformId;
             }
 
             // Only a failed load or a cancel clears IsLoaded. After one success, later requests
@@ -118,17 +118,17 @@ namespace Ads
             Unsubscribe();
         }
 
-        private void Subscribe(Action<bool> loadedCalback, Action shownCalback, Action hidedCalback)
+        private void Subscribe(Action<bool> loadedCallback, Action shownCallback, Action hiddenCallback)
         {
-            OnLoaded += loadedCalback;
-            OnShown += shownCalback;
-            OnHided += hidedCalback;
+            OnLoaded += loadedCallback;
+            OnShown += shownCallback;
+            OnHidden += hiddenCallback;
         }
 
         private void Unsubscribe()
         {
             OnLoaded = null;
-            OnHided = null;
+            OnHidden = null;
             OnShown = null;
         }
 
@@ -197,9 +197,9 @@ namespace Ads
         private void HandleAdClosed(object sender, EventArgs args)
         {
             IsShown = false;
-            if (OnHided != null)
+            if (OnHidden != null)
             {
-                OnHided();
+                OnHidden();
             }
             Debug.Log("Banner hided");
         }

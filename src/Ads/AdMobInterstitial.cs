@@ -15,7 +15,7 @@ namespace Ads
         private Action OnOpened;
         private Action OnClosed;
 
-        private Id _defauldId = new Id("ADMOB_INTERSTITIAL_UNIT_ID",
+        private Id _defaultId = new Id("ADMOB_INTERSTITIAL_UNIT_ID",
             "ADMOB_INTERSTITIAL_UNIT_ID");
 
 
@@ -32,15 +32,15 @@ namespace Ads
 
         public void Request(string id = "",
             Action<bool> loadedCallback = null,
-            Action shownCalback = null,
-            Action hidedCalback = null)
+            Action shownCallback = null,
+            Action hiddenCallback = null)
         {
             Unsubscribe();
-            Subscribe(loadedCallback, shownCalback, hidedCalback);
+            Subscribe(loadedCallback, shownCallback, hiddenCallback);
 
             if (id.Equals(string.Empty))
             {
-                id = _defauldId.CurrentPlatformId;
+                id = _defaultId.CurrentPlatformId;
             }
 
             // IsLoaded asks the SDK object rather than a stored flag.
@@ -110,11 +110,11 @@ namespace Ads
             Unsubscribe();
         }
 
-        private void Subscribe(Action<bool> loadedCalback, Action openedCalback, Action closedCalback)
+        private void Subscribe(Action<bool> loadedCallback, Action openedCallback, Action closedCallback)
         {
-            OnLoaded += loadedCalback;
-            OnOpened += openedCalback;
-            OnClosed += closedCalback;
+            OnLoaded += loadedCallback;
+            OnOpened += openedCallback;
+            OnClosed += closedCallback;
         }
 
         private void Unsubscribe()

@@ -11,7 +11,7 @@ namespace Ads
         /// The reward event sets this, and the close handler reads it to choose between the watched
         /// and closed callbacks.
         /// </summary>
-        private bool _whatched;
+        private bool _watched;
 
         private RewardBasedVideoAd rewardVideo;
         private string _requestId;
@@ -21,7 +21,7 @@ namespace Ads
         private Action OnClosed;
         private Action OnWatched;
 
-        private Id _defauldId = new Id("ADMOB_REWARDED_UNIT_ID",
+        private Id _defaultId = new Id("ADMOB_REWARDED_UNIT_ID",
             "ADMOB_REWARDED_UNIT_ID");
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Ads
             {
                 if (id.Equals(string.Empty))
                 {
-                    id = _defauldId.CurrentPlatformId;
+                    id = _defaultId.CurrentPlatformId;
                 }
 
                 // An ad that is already loaded reports success at once instead of loading again.
@@ -129,13 +129,13 @@ namespace Ads
             }
         }
 
-        private void Subscribe(Action<bool> loadedCalback, Action openedCalback, Action closedCalback,
-            Action watchedCalback)
+        private void Subscribe(Action<bool> loadedCallback, Action openedCallback, Action closedCallback,
+            Action watchedCallback)
         {
-            OnLoaded += loadedCalback;
-            OnShown += openedCalback;
-            OnClosed += closedCalback;
-            OnWatched += watchedCalback;
+            OnLoaded += loadedCallback;
+            OnShown += openedCallback;
+            OnClosed += closedCallback;
+            OnWatched += watchedCallback;
         }
 
         private void Unsubscribe()
@@ -187,7 +187,7 @@ namespace Ads
         {
             // Each close fires exactly one of closed or watched. Watched fires only if a reward
             // event came before the close.
-            if (!_whatched)
+            if (!_watched)
             {
                 if (OnClosed != null)
                 {
@@ -204,14 +204,14 @@ namespace Ads
             // The next video is preloaded with no callbacks, which clears the caller's callbacks.
             // The flag is then reset for the next showing.
             Request();
-            _whatched = false;
+            _watched = false;
             Debug.Log("Reward closed");
         }
 
         private void HandleRewardVideoRewarded(object sender, Reward args)
         {
             Debug.Log("Reward rewarded");
-            _whatched = true;
+            _watched = true;
         }
     }
 }

@@ -71,7 +71,7 @@ namespace Ads
             _inited = true;
         }
 
-        public void ShowBunner()
+        public void ShowBanner()
         {
             // Show does nothing until a RequestBanner call has picked which network's banner to
             // use.
@@ -86,8 +86,8 @@ namespace Ads
             BannerSize size = BannerSize.SMART_BANNER,
             BannerPosition position = BannerPosition.BOTTOM,
             Action<bool> loadedCallback = null,
-            Action shownCalback = null,
-            Action hidedCalback = null)
+            Action shownCallback = null,
+            Action hiddenCallback = null)
         {
             // The pointer is set before loading finishes, so a Show during loading goes to the
             // network that is still loading.
@@ -115,12 +115,12 @@ namespace Ads
                                 if(loadedCallback!=null)
                                     loadedCallback(result1);
                             },
-                            shownCalback,
-                            hidedCalback);
+                            shownCallback,
+                            hiddenCallback);
                     }
                 },
-                shownCalback,
-                hidedCalback);
+                shownCallback,
+                hiddenCallback);
         }
 
         public void ShowRewarded()
@@ -175,8 +175,8 @@ namespace Ads
 
         public void RequestInterstitial(string id = "",
             Action<bool> loadedCallback = null,
-            Action shownCalback = null,
-            Action hidedCalback = null)
+            Action shownCallback = null,
+            Action hiddenCallback = null)
         {
             _currentInterstitial = _adMob.Interstitial;
             _adMob.Interstitial.Request(id,
@@ -196,12 +196,12 @@ namespace Ads
                                 if(loadedCallback!=null)
                                     loadedCallback(result1);
                             },
-                            shownCalback,
-                            hidedCalback);
+                            shownCallback,
+                            hiddenCallback);
                     }
                 },
-                shownCalback,
-                hidedCalback);
+                shownCallback,
+                hiddenCallback);
         }
 
         public void DisableAds()

@@ -19,15 +19,15 @@ namespace Ads
 
         /// <summary>
         /// AdsSystem passes both networks the same id, so the Facebook placement id is always used.
-        /// Audience Network banners report no opening or closing, so the shown and hided callbacks
+        /// Audience Network banners report no opening or closing, so the shown and hidden callbacks
         /// are never called.
         /// </summary>
         public void Request(string id,
             BannerSize size,
             BannerPosition position,
             Action<bool> loadedCallback,
-            Action shownCalback,
-            Action hidedCalback)
+            Action shownCallback,
+            Action hiddenCallback)
         {
             Unsubscribe();
             Subscribe(loadedCallback);

@@ -21,11 +21,11 @@ namespace Ads
         /// </summary>
         public void Request(string id = "",
             Action<bool> loadedCallback = null,
-            Action shownCalback = null,
-            Action hidedCalback = null)
+            Action shownCallback = null,
+            Action hiddenCallback = null)
         {
             Unsubscribe();
-            Subscribe(loadedCallback, shownCalback, hidedCalback);
+            Subscribe(loadedCallback, shownCallback, hiddenCallback);
 
             if (!IsLoaded)
             {

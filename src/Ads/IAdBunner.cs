@@ -8,8 +8,8 @@ namespace Ads
             BannerSize size,
             BannerPosition position,
             Action<bool> loadedCallback,
-            Action shownCalback,
-            Action hidedCalback);
+            Action shownCallback,
+            Action hiddenCallback);
 
         void Show();
         void CancelRequest();

@@ -6,8 +6,8 @@ namespace Ads
     {
         void Request(string id,
             Action<bool> loadedCallback,
-            Action shownCalback,
-            Action hidedCalback);
+            Action shownCallback,
+            Action hiddenCallback);
 
         void Show();
         void CancelRequest();
