@@ -30,9 +30,9 @@ public class Coin : MonoBehaviour
     }
 
     private void CreateParticle() {
-        var particle = Instantiate(_coinParticle.gameObject);
+        var particle = Instantiate(_coinParticle);
         particle.transform.position = transform.position;
-        Destroy(particle.gameObject, 1.5f);
+        Destroy(particle, 1.5f);
     }
 
     public void TriggerEnter(GameObject obj, Collider other) {

@@ -13,10 +13,8 @@ public class CoinTrigger : MonoBehaviour {
     /// </summary>
     private void OnTriggerEnter(Collider other) {
         if (other.gameObject.tag.Equals("Player")) {
-            var snaper = GetComponent<BlockSnaper>();
-            var col = GetComponent<Collider>();
-            col.enabled = false;
-            Destroy(snaper);
+            GetComponent<Collider>().enabled = false;
+            Destroy(GetComponent<BlockSnaper>());
         }
        // This runs for every collider, player or not; Coin itself checks the tag.
        _coin.TriggerEnter(gameObject, other);

@@ -74,10 +74,7 @@ using UnityEngine;
     /// </summary>
     public int Progress {
         get {
-            var result = ((float)DestroyedBlockCount / (float)BlockCount);
-            float percent = result * 10000f / 100f;
-
-            return (int)percent;
+            return (int)((float)DestroyedBlockCount / BlockCount * 10000f / 100f);
         }
     }
 

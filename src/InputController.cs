@@ -111,9 +111,8 @@ public class InputController : MonoBehaviour {
                 // The delta is in screen pixels per frame, so a 20 px move targets 0.4 * 20 = 8
                 // degrees per frame before easing.
                 _currentAxis = Input.touches[0].position.x;
-                var D = _currentAxis - _previousAxis;
+                _axis = _currentAxis - _previousAxis;
                 _previousAxis = _currentAxis;
-                _axis = D;
                 _expireAngle = _maxAngle;
                 _rotateSpeed = Mathf.Lerp(_rotateSpeed, _expireAngle * _axis, _speed * Time.deltaTime);
                 //Stop moth

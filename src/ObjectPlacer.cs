@@ -88,14 +88,13 @@ public class ObjectPlacer
         {
             var block = PopRandomBlock();
             int obstacleType = Random.Range(0, _obstacles.Count);
-            var item = Object.Instantiate(_obstacles[obstacleType]);
-            var tmp = item.GetComponent<Obstacle>();
-            tmp.transform.SetParent(_stage.ObstacleLine.transform);
-            tmp.transform.localPosition = Vector3.zero;
-            tmp.transform.localScale = Vector3.one;
+            var obstacle = Object.Instantiate(_obstacles[obstacleType]);
+            obstacle.transform.SetParent(_stage.ObstacleLine.transform);
+            obstacle.transform.localPosition = Vector3.zero;
+            obstacle.transform.localScale = Vector3.one;
             // The obstacle sits at the ring centre and faces its block through rotation alone.
-            tmp.transform.localRotation = block.transform.localRotation;
-            tmp.GetComponent<Obstacle>().SubscribeBlock(block);
+            obstacle.transform.localRotation = block.transform.localRotation;
+            obstacle.SubscribeBlock(block);
         }
     }
 
@@ -126,15 +125,14 @@ public class ObjectPlacer
         for (int i = 0; i < coinCount; i++)
         {
             var block = PopRandomBlockForBonus();
-            var item = Object.Instantiate(_coin);
-            var tmp = item.GetComponent<Coin>();
-            tmp.transform.SetParent(_stage.CoinsLine.transform);
-            tmp.transform.localPosition = Vector3.zero;
-            tmp.transform.localScale = Vector3.one;
+            var coin = Object.Instantiate(_coin);
+            coin.transform.SetParent(_stage.CoinsLine.transform);
+            coin.transform.localPosition = Vector3.zero;
+            coin.transform.localScale = Vector3.one;
             // The coin is turned a few degrees off the block's angle so it does not overlap the
             // block's centre.
-            tmp.transform.localRotation = block.transform.localRotation * Quaternion.Euler(0, RandomOffset(), 0);
-            tmp.GetComponent<Coin>().SubscribeBlock(block);
+            coin.transform.localRotation = block.transform.localRotation * Quaternion.Euler(0, RandomOffset(), 0);
+            coin.SubscribeBlock(block);
         }
     }
 
@@ -149,13 +147,12 @@ public class ObjectPlacer
         for (int i = 0; i < extraPointCount; i++)
         {
             var block = PopRandomBlockForBonus();
-            var item = Object.Instantiate(_extraPoint);
-            var tmp = item.GetComponent<ExtraPoint>();
-            tmp.transform.SetParent(_stage.ExtraLine.transform);
-            tmp.transform.localPosition = Vector3.zero;
-            tmp.transform.localScale = Vector3.one;
-            tmp.transform.localRotation = block.transform.localRotation * Quaternion.Euler(0, RandomOffset(), 0);
-            tmp.GetComponent<ExtraPoint>().SubscribeBlock(block);
+            var extraPoint = Object.Instantiate(_extraPoint);
+            extraPoint.transform.SetParent(_stage.ExtraLine.transform);
+            extraPoint.transform.localPosition = Vector3.zero;
+            extraPoint.transform.localScale = Vector3.one;
+            extraPoint.transform.localRotation = block.transform.localRotation * Quaternion.Euler(0, RandomOffset(), 0);
+            extraPoint.SubscribeBlock(block);
         }
     }
 }

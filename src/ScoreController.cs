@@ -87,9 +87,9 @@ public class ScoreController
 
     private void CreateExtraPointParticle(int score)
     {
-        var particle           = Instantiate(_textParticlePrefab.gameObject);
+        var particle           = Instantiate(_textParticlePrefab);
         particle.transform.position        = _player.transform.position + new Vector3(0.0f, 0.5f, 0.0f);
-        particle.GetComponent<TextParticle>().Play("+" + score + "  " + _scoreTexts[Random.Range(0, _scoreTexts.Length)]);
+        particle.Play("+" + score + "  " + _scoreTexts[Random.Range(0, _scoreTexts.Length)]);
     }
 
     /// <summary>

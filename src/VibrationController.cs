@@ -7,7 +7,7 @@ public class VibrationController : MonoBehaviour {
     public static VibrationController Instance;
 
     public bool Enable {
-        get { return PlayerPrefs.GetInt("Vibrate") == 0 ? true : false; }
+        get { return PlayerPrefs.GetInt("Vibrate") == 0; }
         set { PlayerPrefs.SetInt("Vibrate", value ? 0 : 1); }
     }
 

@@ -136,8 +136,7 @@ namespace Ads
         {
             // The direct cast relies on BannerPosition values matching AdPosition values one for
             // one.
-            GoogleMobileAds.Api.AdPosition adPosition = (GoogleMobileAds.Api.AdPosition) position;
-            return adPosition;
+            return (GoogleMobileAds.Api.AdPosition) position;
         }
 
         private AdSize GetBannerSize(BannerSize size)

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Ads;
 
 namespace Ads
 {
@@ -97,7 +96,7 @@ namespace Ads
                 position,
                 (bool result) =>
                 {
-                    if (result == true)
+                    if (result)
                     {
                         if(loadedCallback!=null)
                             loadedCallback(true);
@@ -142,7 +141,7 @@ namespace Ads
             _adMob.Reward.Request(id,
                 (bool result) =>
                 {
-                    if (result == true)
+                    if (result)
                     {
                         if(loadedCallback!=null)
                             loadedCallback(true);
@@ -182,7 +181,7 @@ namespace Ads
             _adMob.Interstitial.Request(id,
                 (bool result) =>
                 {
-                    if (result == true)
+                    if (result)
                     {
                         if(loadedCallback!=null)
                             loadedCallback(true);
