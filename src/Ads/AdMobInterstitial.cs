@@ -1,5 +1,4 @@
 using System;
-using AudienceNetwork;
 using UnityEngine;
 using GoogleMobileAds.Api;
 
