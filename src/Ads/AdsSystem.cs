@@ -109,10 +109,10 @@ namespace Ads
                         _facebook.Banner.Request(id,
                             size,
                             position,
-                            (bool result1) =>
+                            (bool fallbackResult) =>
                             {
                                 if(loadedCallback!=null)
-                                    loadedCallback(result1);
+                                    loadedCallback(fallbackResult);
                             },
                             shownCallback,
                             hiddenCallback);
@@ -152,10 +152,10 @@ namespace Ads
                         // whichever one ends up displayed reports them.
                         _currentReward = _facebook.Reward;
                         _facebook.Reward.Request(id,
-                            (bool result1) =>
+                            (bool fallbackResult) =>
                             {
                                 if(loadedCallback!=null)
-                                    loadedCallback(result1);
+                                    loadedCallback(fallbackResult);
                             },
                             shownCallback,closedCallback,watchedCallback);
                     }
@@ -190,10 +190,10 @@ namespace Ads
                     {
                         _currentInterstitial = _facebook.Interstitial;
                         _facebook.Interstitial.Request(id,
-                            (bool result1) =>
+                            (bool fallbackResult) =>
                             {
                                 if(loadedCallback!=null)
-                                    loadedCallback(result1);
+                                    loadedCallback(fallbackResult);
                             },
                             shownCallback,
                             hiddenCallback);
