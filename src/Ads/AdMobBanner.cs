@@ -131,11 +131,11 @@ namespace Ads
             OnShown = null;
         }
 
-        private GoogleMobileAds.Api.AdPosition GetBannerPosition(BannerPosition position)
+        private AdPosition GetBannerPosition(BannerPosition position)
         {
             // The direct cast relies on BannerPosition values matching AdPosition values one for
             // one.
-            return (GoogleMobileAds.Api.AdPosition) position;
+            return (AdPosition) position;
         }
 
         private AdSize GetBannerSize(BannerSize size)
